@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Data
+{
+	class CurrenTime
+	{
+		public long currentTime;
+	}
+}

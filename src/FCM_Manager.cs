@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FCM_Manager : MonoBehaviour
+{
+    #region FCM
+    #endregion
+}
