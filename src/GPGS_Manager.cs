@@ -339,7 +339,7 @@ public class GPGS_Manager : MonoBehaviour {
             }
 
             StageItemManager.Instance.Init();
-            UI_WorldMap.Instance.MyDataSetting();
+            WorldMapUI.instance.MyDataSetting();
             
             Popup_Manager.INSTANCE.popup_index = 33;
             Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(195));

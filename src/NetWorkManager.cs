@@ -249,7 +249,7 @@ public class NetWorkManager : MonoBehaviour {
                         }
 
                         StageItemManager.Instance.Init();
-                        UI_WorldMap.Instance.MyDataSetting();
+                        WorldMapUI.instance.MyDataSetting();
                         CarPortManager.Instance.MyFoodTruckSetting();
 
                         Popup_Manager.INSTANCE.popup_index = 33;

@@ -303,6 +303,12 @@ public class WorldMapUI : MonoBehaviour
         MyStar.text = GameManager.Instance.m_GameData.MyStar.ToString();
     }
 
+    public void MyDataSetting()
+    {
+        GoldRefresh();
+        StarReFresh();
+    }
+
     public void GoldSetting(int rewardmoney)
     {
         nowMoney = GameManager.Instance.m_GameData.MyGold;

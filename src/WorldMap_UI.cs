@@ -1,7 +1,7 @@
 using UnityEngine;
 public class WorldMap_UI : MonoBehaviour {
 
-    public UI_CarPort ui_carport;
+    public CarPortManager ui_carport;
 	// Use this for initialization
     void Start()
     {

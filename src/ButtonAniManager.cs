@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonAniManager : MonoBehaviour
+{
+    public void Init()
+    {
+        GetComponent<Animator>().Rebind();
+    }
+}

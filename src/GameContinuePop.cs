@@ -1,0 +1,4 @@
+public class GameContinuePop : Parent_Pop
+{
+    public int continueType;
+}

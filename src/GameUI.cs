@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameUI : MonoBehaviour
+{
+    public GAMESTATE m_GameState;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Game_Center : Parent_Pop
+{
+    public UILabel lb_Login;
+
+    public void PopUpSetting()
+    {
+        lb_Login.text = Social.localUser.authenticated ? "Signed in" : "Signed out";
+    }
+}

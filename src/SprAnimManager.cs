@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SprAnimManager : AnimatorRestore
+{
+    public void Play(Vector3 pos)
+    {
+        transform.position = pos;
+    }
+}
