@@ -120,7 +120,7 @@ namespace UnityEngine
         {
             if (typeof(T) == typeof(TextAsset))
             {
-                string folder = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources");
+                string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
                 string[] files = Directory.GetFiles(Path.GetDirectoryName(Path.Combine(folder, path)), Path.GetFileName(path) + ".*");
                 return files.Length == 0 ? null : (T)(Object)new TextAsset(File.ReadAllText(files[0]));
             }
