@@ -311,7 +311,7 @@ public class InAppPurchaser : MonoBehaviour, IStoreListener
 
     public void BuyOK(string itemid)
     {
-        int Gold_Count = 0;
+        int Gold_Count = 8;
         switch (itemid)
         {
             case kProductIDConsumable_1:
