@@ -7,6 +7,7 @@ using UnityEngine;
 
 // The start: does the engine's part. It builds the scene, runs frames and reads typed commands from standard input:
 //   OBJECT METHOD [ARGS...]   calls that method of the object's component, as a button, an animation event or a calling script would
+//   OBJECT FIELD VALUE        sets that public field of the object's component, as a calling script would
 //   look OBJECT               prints whether the object is active and its components' public fields
 //   pause | resume | quit     send OnApplicationPause(true/false) and OnApplicationQuit
 public static class Program
@@ -92,6 +93,15 @@ public static class Program
                         throw e.InnerException;
                     }
                 }
+            }
+        }
+        foreach (Component component in target.GetComponents<Component>())
+        {
+            FieldInfo field = component.GetType().GetField(method);
+            if (field != null && args.Length == 1)
+            {
+                field.SetValue(component, Convert(scene, args[0], field.FieldType));
+                return null;
             }
         }
         throw new MissingMethodException(target.name, method);
