@@ -112,6 +112,40 @@ public class ScreenTests : SceneTest
     }
 
     [Fact]
+    public void MenuButtonsOpenTheirPopupsOverEachOtherAndClosingTheTopReturnsToTheOneBelow()
+    {
+        Run("WorldMapUI freecoinlistclick");
+        Run("WorldMapUI PackageiconClick");
+        Run("WorldMapUI ShareClick");
+        Assert.True(scene["FreeCoinListPop"].activeSelf && scene["SpecialItemPop"].activeSelf && scene["SharePop"].activeSelf);
+
+        Run("SharePop MoveToBottom");
+        Assert.False(scene["SharePop"].activeSelf);
+        Assert.Equal((int)PopupIndex.SpecialItem, Popup_Manager.INSTANCE.popup_index);
+    }
+
+    [Fact]
+    public void TruckMarkerGoesBackToTheStageReached()
+    {
+        StageItemManager.Instance.TotalnowStage = 5;
+        Run("WorldMapUI MyTruckPostionClick");
+        Assert.Equal(scene["Stage6"].transform.position, scene["mytruckpostion"].transform.position);
+    }
+
+    [Fact]
+    public void FreeCoinSettingShowsTheCoinWhenReadyAndTheTimeDuringTheCoolDown()
+    {
+        Run("WorldMapUI FreeCoinSetting");
+        Assert.True(scene["freecoineffect"].activeSelf);
+        Assert.False(scene["freecointime"].activeSelf);
+
+        Singleton<TimeManager>.Instance.freecoinchk = true;
+        Run("WorldMapUI FreeCoinSetting");
+        Assert.False(scene["freecoineffect"].activeSelf);
+        Assert.True(scene["freecointime"].activeSelf);
+    }
+
+    [Fact]
     public void OpenCarPortSwitchesFromTheWorldMapToTheCarPort()
     {
         Run("WorldMapUI openCarPort");
@@ -176,5 +210,8 @@ public class NoAdScreenTests : SceneTest
         Assert.True(scene["NoticePop"].activeSelf);
         Assert.Equal("No video ad is ready. Please try again later.", scene.Get<UILabel>("NoticePop.lb_Notice").text);
         Assert.Equal(0, GameManager.Instance.m_GameData.MyGold);
+
+        Run("WorldMapUI FreeCoinSetting");
+        Assert.False(scene["freecoineffect"].activeSelf);
     }
 }

@@ -91,12 +91,6 @@ namespace UnityEngine
             m_Bools[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            bool value;
-            return m_Bools.TryGetValue(name, out value) && value;
-        }
-
         public void Rebind()
         {
             m_Bools.Clear();
