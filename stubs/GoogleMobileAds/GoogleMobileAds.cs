@@ -41,7 +41,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 
@@ -52,8 +51,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class BannerView
@@ -177,7 +174,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("AdMob rewarded video shown, rewarded and closed");
             if (OnAdRewarded != null)
             {
-                OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                OnAdRewarded(this, new Reward());
             }
             if (OnAdClosed != null)
             {

@@ -26,7 +26,7 @@ namespace GooglePlayGames
             {
                 if (s_Instance == null)
                 {
-                    s_Instance = new PlayGamesPlatform(PlayGamesClientConfiguration.DefaultConfiguration);
+                    s_Instance = new PlayGamesPlatform(new PlayGamesClientConfiguration.Builder().Build());
                 }
                 return s_Instance;
             }
@@ -79,8 +79,6 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
         public bool EnableSavedGames { get; private set; }
 
         public class Builder

@@ -9,57 +9,42 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public enum SavedGameRequestStatus
     {
         Success,
-        TimeoutError,
-        InternalError,
         AuthenticationError,
         BadInputError
     }
 
     public enum DataSource
     {
-        ReadCacheOrNetwork,
-        ReadNetworkOnly
+        ReadCacheOrNetwork
     }
 
     public enum ConflictResolutionStrategy
     {
-        UseLongestPlaytime,
-        UseOriginal,
         UseUnmerged
     }
 
     public interface ISavedGameMetadata
     {
         string Filename { get; }
-        string Description { get; }
-        TimeSpan TotalTimePlayed { get; }
     }
 
     public struct SavedGameMetadataUpdate
     {
-        public string UpdatedDescription { get; private set; }
-        public TimeSpan? UpdatedPlayedTime { get; private set; }
-
         public struct Builder
         {
-            string m_Description;
-            TimeSpan? m_PlayedTime;
-
             public Builder WithUpdatedDescription(string description)
             {
-                m_Description = description;
                 return this;
             }
 
             public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
             {
-                m_PlayedTime = newPlayedTime;
                 return this;
             }
 
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate { UpdatedDescription = m_Description, UpdatedPlayedTime = m_PlayedTime };
+                return new SavedGameMetadataUpdate();
             }
         }
     }
@@ -74,8 +59,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     class SavedGameMetadata : ISavedGameMetadata
     {
         public string Filename { get; set; }
-        public string Description { get; set; }
-        public TimeSpan TotalTimePlayed { get; set; }
     }
 
     class SavedGameClient : ISavedGameClient
@@ -124,12 +107,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             }
             Directory.CreateDirectory(Path.GetDirectoryName(PathOf(metadata)));
             File.WriteAllBytes(PathOf(metadata), updatedBinaryData);
-            callback(status, new SavedGameMetadata
-            {
-                Filename = metadata.Filename,
-                Description = updateForMetadata.UpdatedDescription ?? metadata.Description,
-                TotalTimePlayed = updateForMetadata.UpdatedPlayedTime ?? metadata.TotalTimePlayed
-            });
+            callback(status, metadata);
         }
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
