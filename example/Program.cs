@@ -6,7 +6,8 @@ using System.Reflection;
 using UnityEngine;
 
 // The start: does the engine's part. It builds the scene, runs frames and reads typed commands from standard input:
-//   OBJECT METHOD [ARGS...]   calls that method of the object's component, as a button, an animation event or a calling script would
+//   OBJECT METHOD [ARGS...]   calls that method of the object's component or of the object itself (SetActive), as a button, an
+//                             animation event or a calling script would
 //   OBJECT FIELD VALUE        sets that public field of the object's component, as a calling script would
 //   look OBJECT               prints whether the object is active and its components' public fields
 //   pause | resume | quit     send OnApplicationPause(true/false) and OnApplicationQuit
@@ -67,7 +68,7 @@ public static class Program
 
     static object Call(Scene scene, GameObject target, string method, string[] args)
     {
-        foreach (Component component in target.GetComponents<Component>())
+        foreach (object component in target.GetComponents<Component>().Concat(new object[] { target }))
         {
             for (Type type = component.GetType(); type != null; type = type.BaseType)
             {
@@ -129,10 +130,10 @@ public static class Program
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
-    // Whether the object is active, then each component's public fields and properties.
+    // Whether the object is active and where it is, then each component's public fields and properties.
     public static string Look(GameObject target)
     {
-        var text = new List<string> { target.name + (target.activeInHierarchy ? " active" : " inactive") };
+        var text = new List<string> { target.name + (target.activeInHierarchy ? " active" : " inactive") + " at " + target.transform.position };
         foreach (Component component in target.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             var values = new List<string>();

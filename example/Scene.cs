@@ -181,7 +181,7 @@ public class Scene
 
     // An effect prefab (inactive, as a prefab asset is not in the scene): ItemEffect with its particles and colours for the default
     // effect, the class EffectManager asks for the others, a ParticleManager with one particle system (six, one a colour, where
-    // EffectManager picks one by colour) for the rest.
+    // EffectManager picks one by colour) for the rest; the second lightning, handed out unplayed, restores itself (EffectRestore).
     static GameObject Prefab(string name)
     {
         var prefab = new GameObject(name);
@@ -220,6 +220,10 @@ public class Scene
                 for (int i = 0; i < (byColor ? 6 : 1); i++)
                 {
                     particles.m_ListParticle.Add(Particle(prefab, byColor ? ((ColorType)(i + 1)).ToString() : name.Substring(3)));
+                }
+                if (name == "PF_LightningEffect2")
+                {
+                    prefab.AddComponent<EffectRestore>();
                 }
                 break;
         }

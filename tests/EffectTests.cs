@@ -23,18 +23,14 @@ public class EffectTests : SceneTest
     [Fact]
     public void EffectRestoreGoesBackToThePoolAfterItsRestoreTimeAndIsReused()
     {
-        var prefab = new GameObject("Glow");
-        prefab.SetActive(false);
-        prefab.AddComponent<EffectRestore>().RestoreTime = 2f;
-
-        GameObject glow = ObjectPool.Instance.GetObject<EffectRestore>(prefab, Field).gameObject;
-        Engine.RunUntilIdle(1.5f);
+        GameObject glow = EffectManager.Instance.GetLightningEffect2().gameObject;
+        Engine.RunUntilIdle(0.8f);
         Assert.True(glow.activeSelf);
         Assert.Same(Field, glow.transform.parent);
         Engine.RunUntilIdle();
         AssertBackInPool(glow);
 
-        EffectRestore again = ObjectPool.Instance.GetObject<EffectRestore>(prefab, Field);
+        var again = EffectManager.Instance.GetLightningEffect2().GetComponent<EffectRestore>();
         Assert.Same(glow, again.gameObject);
         again.SetRestoreTime(0.2f);
         Engine.RunUntilIdle(0.5f);

@@ -16,10 +16,10 @@ public class ScreenTests : SceneTest
     {
         foreach (var part in new[] { Tuple.Create(4, "BG_4"), Tuple.Create(0, "BG_2"), Tuple.Create(9, "BG_0") })
         {
-            StageItemManager.Instance.nowPart = part.Item1;
-            scene["Background"].SetActive(false);
-            scene["Background"].SetActive(true);
-            Assert.Equal(part.Item2, scene.Get<SpriteRenderer>("Background").sprite.name);
+            Run("StageItemManager nowPart " + part.Item1);
+            Run("Background SetActive false");
+            Run("Background SetActive true");
+            Assert.Contains("sprite=" + part.Item2, Run("look Background"));
         }
     }
 
@@ -129,7 +129,7 @@ public class ScreenTests : SceneTest
     {
         StageItemManager.Instance.TotalnowStage = 5;
         Run("WorldMapUI MyTruckPostionClick");
-        Assert.Equal(scene["Stage6"].transform.position, scene["mytruckpostion"].transform.position);
+        Assert.StartsWith("mytruckpostion active at (5.0, 1.0, 0.0)", Run("look mytruckpostion"));
     }
 
     [Fact]
