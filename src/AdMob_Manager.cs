@@ -152,6 +152,7 @@ public class AdMob_Manager : MonoBehaviour
         else
         {
             Debug.Log("The interstitial wasn't loaded yet.");
+            interstitial.LoadAd(new GoogleMobileAds.Api.AdRequest.Builder().Build());
         }
     }
 

@@ -64,8 +64,9 @@ internal static class Encrypt
                     using (CryptoStream cryptoStream = new CryptoStream(memoryStream, ict, CryptoStreamMode.Read))
                     {
                         byte[] decryptBuffer = new byte[_targetArray.Length];
-                        cryptoStream.Read(decryptBuffer, 0, decryptBuffer.Length);
+                        int decryptCount = cryptoStream.Read(decryptBuffer, 0, decryptBuffer.Length);
                         cryptoStream.Close();
+                        System.Array.Resize(ref decryptBuffer, decryptCount);
                         return decryptBuffer;
                     }
                 }

@@ -75,14 +75,14 @@ public class FaceBook_Manager : MonoBehaviour
         {
             Debug.Log("ShareLink Error: " + result.Error);
         }
-        else if (!String.IsNullOrEmpty(result.PostId))
-        {
-            // Print post identifier of the shared content
-            Debug.Log(result.PostId);
-        }
         else
         {
-            // Share succeeded without postID
+            if (!String.IsNullOrEmpty(result.PostId))
+            {
+                // Print post identifier of the shared content
+                Debug.Log(result.PostId);
+            }
+            // Share succeeded, with or without a post id
             Debug.Log("ShareLink success!");
             GameManager.Instance.m_GameData.MyGold += 1000;
             SecurityPlayerPrefs.SetInt("MyGold", GameManager.Instance.m_GameData.MyGold);

@@ -30,7 +30,7 @@ public class IGAWorks_Manager : MonoBehaviour {
         IgaworksUnityPluginAOS.Common.setUserId(Native_Brige.GetUUID());
 
         IgaworksUnityPluginAOS.LiveOps.initialize();
-        IgaworksUnityPluginAOS.LiveOps.setNotificationIconStyle("noti_icon", string.Empty, "OxFFFFFFFF");
+        IgaworksUnityPluginAOS.LiveOps.setNotificationIconStyle("noti_icon", string.Empty, "0xFFFFFFFF");
 
         IgaworksUnityPluginAOS.LiveOps.requestPopupResource();
 

@@ -33,6 +33,7 @@ public class NetWorkManager : MonoBehaviour {
     public void requestGetMailList()
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         Data.MailList myData = new Data.MailList
@@ -50,6 +51,7 @@ public class NetWorkManager : MonoBehaviour {
     public void requestDeleteMail(string delmailid)
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         Data.Del_Mail myData = new Data.Del_Mail
@@ -65,6 +67,7 @@ public class NetWorkManager : MonoBehaviour {
     public void requestSendMail()
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         Data.Item_info item = new Data.Item_info
@@ -90,6 +93,7 @@ public class NetWorkManager : MonoBehaviour {
     public void Req_confirmCoupon(string coupon)
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         Data.Req_Coupon myData = new Data.Req_Coupon
@@ -106,6 +110,7 @@ public class NetWorkManager : MonoBehaviour {
     public void Req_userDataBackup(string data)
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         string encryptData = System.Convert.ToBase64String(Encrypt.EncryptByteArray(System.Text.Encoding.UTF8.GetBytes(data)));
@@ -124,6 +129,7 @@ public class NetWorkManager : MonoBehaviour {
     public void Req_userDataRestore(string uuid)
     {
         MadDaeriRest server = MadDaeriRest.Instance;
+        server.OnDaeriResponse -= Ack_Result;
         server.OnDaeriResponse += Ack_Result;
 
         Data.Req_DataRestore myData = new Data.Req_DataRestore

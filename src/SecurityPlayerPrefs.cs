@@ -15,7 +15,7 @@ public static class SecurityPlayerPrefs
             return null;
 
         byte[] data = Encrypt.DecryptByteArray(System.Convert.FromBase64String(PlayerPrefs.GetString(key)));
-        return Encoding.UTF8.GetString(data).TrimEnd('\0');
+        return Encoding.UTF8.GetString(data);
     }
 
     public static void SetInt(string key, int value)

@@ -64,7 +64,7 @@ public class AnalyticsTests : SceneTest
     {
         var lines = output.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("IGAWorks"));
         Assert.Equal(new[] { "IGAWorks InitPlugin", "IGAWorks setUserId " + PlayerPrefs.GetString("UUID"), "IGAWorks LiveOps initialize",
-            "IGAWorks LiveOps notification icon noti_icon  OxFFFFFFFF", "IGAWorks LiveOps requestPopupResource", "IGAWorks LiveOps showPopUp jewelkey",
+            "IGAWorks LiveOps notification icon noti_icon  0xFFFFFFFF", "IGAWorks LiveOps requestPopupResource", "IGAWorks LiveOps showPopUp jewelkey",
             "IGAWorks startSession", "IGAWorks Adbrix firstTimeExperience App_Start", "IGAWorks Adbrix retention App_Start" }, lines);
     }
 

@@ -63,11 +63,14 @@ public class ServerTests : SceneTest
     }
 
     [Fact]
-    public void MailListAddsEachMailsGoldSavesItAndDeletesTheMails()
+    public void MailListAddsEachMailsGoldOnceSavesItAndDeletesTheMails()
     {
         string me = Native_Brige.GetUUID();
         Post("sendMail", "{\"senderName\":\"friend\",\"reciverId\":\"" + me + "\",\"item\":\"300\"}");
         Post("sendMail", "{\"senderName\":\"friend\",\"reciverId\":\"" + me + "\",\"item\":\"200\"}");
+        Run("MadDaeriRest serverUrl http://127.0.0.1:1/");
+        Assert.Throws<WebException>(() => Run("NetWorkManager requestGetMailList"));
+        Run("MadDaeriRest serverUrl " + s_Url);
 
         Run("NetWorkManager requestGetMailList");
 
