@@ -243,7 +243,7 @@ public class GPGS_Manager : MonoBehaviour {
         {
             Loading.Instance.SetShow(false, LoadingType.Circle);
             
-            Popup_Manager.INSTANCE.popup_index = 33;
+            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
             Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(193) + "1011");
             Popup_Manager.INSTANCE.Popup_Push();
         }
@@ -273,7 +273,7 @@ public class GPGS_Manager : MonoBehaviour {
                 Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.SpecialItem && 
                 Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.LevelFailChange)
             {
-                Popup_Manager.INSTANCE.popup_index = 33;
+                Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
                 Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(192));
                 Popup_Manager.INSTANCE.Popup_Push();
             }
@@ -284,7 +284,7 @@ public class GPGS_Manager : MonoBehaviour {
                 Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.SpecialItem &&
                 Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.LevelFailChange)
             {
-                Popup_Manager.INSTANCE.popup_index = 33;
+                Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
                 Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(193) + "1012");
                 Popup_Manager.INSTANCE.Popup_Push();
             }
@@ -302,7 +302,7 @@ public class GPGS_Manager : MonoBehaviour {
         {
             Loading.Instance.SetShow(false, LoadingType.Circle);
 
-            Popup_Manager.INSTANCE.popup_index = 33;
+            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
             Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(196) + "1021");
             Popup_Manager.INSTANCE.Popup_Push();
         }
@@ -323,7 +323,7 @@ public class GPGS_Manager : MonoBehaviour {
             GameData _data = JsonFx.Json.JsonReader.Deserialize<GameData>(System.Text.Encoding.UTF8.GetString(data));
             if(_data == null)
             {
-                Popup_Manager.INSTANCE.popup_index = 33;
+                Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
                 Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(196) + "1022");
                 Popup_Manager.INSTANCE.Popup_Push();
                 return;
@@ -341,13 +341,13 @@ public class GPGS_Manager : MonoBehaviour {
             StageItemManager.Instance.Init();
             WorldMapUI.instance.MyDataSetting();
             
-            Popup_Manager.INSTANCE.popup_index = 33;
+            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
             Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(195));
             Popup_Manager.INSTANCE.Popup_Push();
         }
         else
         {
-            Popup_Manager.INSTANCE.popup_index = 33;
+            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
             Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(196) + "1022");
             Popup_Manager.INSTANCE.Popup_Push();
         }

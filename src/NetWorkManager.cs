@@ -213,10 +213,10 @@ public class NetWorkManager : MonoBehaviour {
 
                     if (restore_Data.success == true)
                     {
-                        if(Popup_Manager.INSTANCE.popup_index != 2 && Popup_Manager.INSTANCE.popup_index != 35 && Popup_Manager.INSTANCE.popup_index != 7)
+                        if(Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.Shop && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.SpecialItem && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.LevelFailChange)
                         {
-                            Popup_Manager.INSTANCE.popup_index = 33;
-                            Popup_Manager.INSTANCE.popup_list[33].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(192),null);
+                            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
+                            Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(192),null);
                             Popup_Manager.INSTANCE.Popup_Push();
                         }
 
@@ -224,10 +224,10 @@ public class NetWorkManager : MonoBehaviour {
                     }
                     else
                     {
-                        if (Popup_Manager.INSTANCE.popup_index != 2 && Popup_Manager.INSTANCE.popup_index != 35 && Popup_Manager.INSTANCE.popup_index != 7)
+                        if (Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.Shop && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.SpecialItem && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.LevelFailChange)
                         {
-                            Popup_Manager.INSTANCE.popup_index = 33;
-                            Popup_Manager.INSTANCE.popup_list[33].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(193) + "1013", null);
+                            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
+                            Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(193) + "1013", null);
                             Popup_Manager.INSTANCE.Popup_Push();
                         }
                     }
@@ -258,15 +258,15 @@ public class NetWorkManager : MonoBehaviour {
                         WorldMapUI.instance.MyDataSetting();
                         CarPortManager.Instance.MyFoodTruckSetting();
 
-                        Popup_Manager.INSTANCE.popup_index = 33;
-                        Popup_Manager.INSTANCE.popup_list[33].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(195), null);
+                        Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
+                        Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(195), null);
                         Popup_Manager.INSTANCE.Popup_Push();
                     }
                     else
                     {
-                        Popup_Manager.INSTANCE.popup_index = 33;
+                        Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
 
-                        Popup_Manager.INSTANCE.popup_list[33].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(196) + "1023", null);
+                        Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(196) + "1023", null);
                         Popup_Manager.INSTANCE.Popup_Push();
                     }
 

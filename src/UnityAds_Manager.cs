@@ -93,10 +93,10 @@ public class UnityAds_Manager : MonoBehaviour
         {
             GameManager.Instance.m_adsRewardchk = false;
 
-            if (Popup_Manager.INSTANCE.popup_list[2].gameObject.activeSelf)
+            if (Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].gameObject.activeSelf)
             {
-                Popup_Manager.INSTANCE.popup_list[2].GetComponent<ShopPop>().VideoRewardResultSetting();
-                Popup_Manager.INSTANCE.popup_list[2].GetComponent<ShopPop>().UnityAdsRewardResult();
+                Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].GetComponent<ShopPop>().VideoRewardResultSetting();
+                Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].GetComponent<ShopPop>().UnityAdsRewardResult();
             }
             else
             {

@@ -106,7 +106,7 @@ public class WorldMapUI : MonoBehaviour
         Singleton<TimeManager>.Instance.m_freecointime = nowMissionTime;
         string time = Singleton<TimeManager>.Instance.RefreshTimer(Singleton<TimeManager>.Instance.m_freecointime, 3);
         WorldMapUI.instance.freecointimedisplay(time);
-        Popup_Manager.INSTANCE.popup_list[2].GetComponent<ShopPop>().freecointimedisplay(time);
+        Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].GetComponent<ShopPop>().freecointimedisplay(time);
         switch (Singleton<TableDataManager>.Instance.m_FreeRewardlist[GameManager.Instance.m_GameData.FreeRewardnowindex].type)
         {
             //골드 
@@ -159,8 +159,8 @@ public class WorldMapUI : MonoBehaviour
         }
         else
         {
-            Popup_Manager.INSTANCE.popup_index = 33;
-            Popup_Manager.INSTANCE.popup_list[33].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(199), null);
+            Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Notice;
+            Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Notice].GetComponent<NoticePop>().notice_setting(Singleton<TableDataManager>.Instance.GetLocalizeText(199), null);
 
             Popup_Manager.INSTANCE.Popup_Push();
         }
@@ -268,7 +268,7 @@ public class WorldMapUI : MonoBehaviour
             return;
 
         Singleton<SoundManager>.Instance.PlayEffect("button_click", false, 1.0f);
-        Popup_Manager.INSTANCE.popup_index = 2;
+        Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.Shop;
         Popup_Manager.INSTANCE.Popup_Push();
         this.goldplus.GetComponent<ButtonAniManager>().Init();
     }
@@ -346,7 +346,7 @@ public class WorldMapUI : MonoBehaviour
         if (!GameManager.Instance.m_isTouch)
             return;
 
-        Popup_Manager.INSTANCE.popup_index = 35; //package
+        Popup_Manager.INSTANCE.popup_index = (int)PopupIndex.SpecialItem; //package
         Popup_Manager.INSTANCE.Popup_Push();
     }
     #endregion

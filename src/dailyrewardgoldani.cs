@@ -8,7 +8,7 @@ public class dailyrewardgoldani : MonoBehaviour
     {
         if (Popup_Manager.INSTANCE.shoppopchk)
         {
-            Popup_Manager.INSTANCE.popup_list[2].GetComponent<ShopPop>().AddMyGold();
+            Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].GetComponent<ShopPop>().AddMyGold();
             return;
         }
         m_worldmap.AddMyGold();
