@@ -186,9 +186,7 @@ public class EffectManager : MonoBehaviour
 
     public ParticleManager GetLightningEffect2()
     {
-        ParticleManager particle = ObjectPool.Instance.GetObject<ParticleManager>(PF_LightningEffect2, matchMgr.GameField.transform);
-
-        return particle;
+        return ObjectPool.Instance.GetObject<ParticleManager>(PF_LightningEffect2, matchMgr.GameField.transform);
     }
 
     public void CashItemEffect(Vector3 pos)

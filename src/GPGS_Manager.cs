@@ -90,8 +90,7 @@ public class GPGS_Manager : MonoBehaviour {
     {
         if (Social.localUser.authenticated)
         {
-            string _str = Social.localUser.id;
-            return _str;
+            return Social.localUser.id;
         }
         return null;
     }
