@@ -47,26 +47,26 @@ public class ItemEffect : MonoBehaviour
     {
         Reset(new Vector3(pos.x, pos.y, -1f));
 
-        var powerMain = Powder.main;
+        var powderMain = Powder.main;
         switch (color)
         {
             case ColorType.ORANGE:
-                powerMain.startColor = new ParticleSystem.MinMaxGradient(m_ListColor[0]);
+                powderMain.startColor = m_ListColor[0];
                 break;
             case ColorType.RED:
-                powerMain.startColor = m_ListColor[1];
+                powderMain.startColor = m_ListColor[1];
                 break;
             case ColorType.YELLOW:
-                powerMain.startColor = m_ListColor[2];
+                powderMain.startColor = m_ListColor[2];
                 break;
             case ColorType.PURPLE:
-                powerMain.startColor = m_ListColor[3];
+                powderMain.startColor = m_ListColor[3];
                 break;
             case ColorType.BLUE:
-                powerMain.startColor = m_ListColor[4];
+                powderMain.startColor = m_ListColor[4];
                 break;
             case ColorType.GREEN:
-                powerMain.startColor = m_ListColor[5];
+                powderMain.startColor = m_ListColor[5];
                 break;
             default:
                 break;
@@ -80,26 +80,26 @@ public class ItemEffect : MonoBehaviour
     {
         Reset(new Vector3(pos.x, pos.y, -1f));
 
-        var powerMain = Powder.main;
+        var powderMain = Powder.main;
         switch (color)
         {
             case ColorType.ORANGE:
-                powerMain.startColor = new ParticleSystem.MinMaxGradient(m_ListColor[0]);
+                powderMain.startColor = m_ListColor[0];
                 break;
             case ColorType.RED:
-                powerMain.startColor = m_ListColor[1];
+                powderMain.startColor = m_ListColor[1];
                 break;
             case ColorType.YELLOW:
-                powerMain.startColor = m_ListColor[2];
+                powderMain.startColor = m_ListColor[2];
                 break;
             case ColorType.PURPLE:
-                powerMain.startColor = m_ListColor[3];
+                powderMain.startColor = m_ListColor[3];
                 break;
             case ColorType.BLUE:
-                powerMain.startColor = m_ListColor[4];
+                powderMain.startColor = m_ListColor[4];
                 break;
             case ColorType.GREEN:
-                powerMain.startColor = m_ListColor[5];
+                powderMain.startColor = m_ListColor[5];
                 break;
             default:
                 break;
