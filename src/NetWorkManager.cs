@@ -209,9 +209,9 @@ public class NetWorkManager : MonoBehaviour {
                 {
                     Loading.Instance.SetShow(false);
 
-                    Ack_DataBackup restore_Data = JsonFx.Json.JsonReader.Deserialize<Ack_DataBackup>(resJson);
+                    Ack_DataBackup backup_Data = JsonFx.Json.JsonReader.Deserialize<Ack_DataBackup>(resJson);
 
-                    if (restore_Data.success == true)
+                    if (backup_Data.success == true)
                     {
                         if(Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.Shop && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.SpecialItem && Popup_Manager.INSTANCE.popup_index != (int)PopupIndex.LevelFailChange)
                         {

@@ -101,9 +101,9 @@ public class WorldMapUI : MonoBehaviour
     public void UnityAdsRewardResult()
     {
         GameManager.Instance.m_adsRewardchk = false;
-        long missiontime = Singleton<TableDataManager>.Instance.m_FreeRewardlist[GameManager.Instance.m_GameData.FreeRewardnowindex].cooltime;
-        long nowMissionTime = System.DateTime.Now.AddSeconds(missiontime).Ticks;
-        Singleton<TimeManager>.Instance.m_freecointime = nowMissionTime;
+        long cooltime = Singleton<TableDataManager>.Instance.m_FreeRewardlist[GameManager.Instance.m_GameData.FreeRewardnowindex].cooltime;
+        long freecoinTime = System.DateTime.Now.AddSeconds(cooltime).Ticks;
+        Singleton<TimeManager>.Instance.m_freecointime = freecoinTime;
         string time = Singleton<TimeManager>.Instance.RefreshTimer(Singleton<TimeManager>.Instance.m_freecointime, 3);
         WorldMapUI.instance.freecointimedisplay(time);
         Popup_Manager.INSTANCE.popup_list[(int)PopupIndex.Shop].GetComponent<ShopPop>().freecointimedisplay(time);
