@@ -145,8 +145,6 @@ internal static class Encrypt
 
         int DecryptCount = cryptoStream.Read(plainText, 0, plainText.Length);
         memoryStream.Close();
-
-        memoryStream.Close();
         cryptoStream.Close();
 
         string DecryptedData = Encoding.Unicode.GetString(plainText, 0, DecryptCount);
